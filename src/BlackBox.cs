@@ -13,6 +13,14 @@ public enum BoxBonusType
 ;
 
 /// <summary>
+/// trang thai hop den
+/// </summary>
+public enum BoxState
+{
+		CLOSED, OPENED
+};
+
+/// <summary>
 /// Hop den
 /// </summary>
 public class BlackBox : Base

@@ -2,6 +2,14 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
+/// kieu vien gach
+/// </summary>
+public enum BrickType
+{
+		NORMAL, COIN, BLACK_BOX, BOMB
+};
+
+/// <summary>
 /// Vien gach
 /// </summary>
 public class Brick : Base

@@ -1,6 +1,14 @@
 using UnityEngine;
 
 /// <summary>
+/// huong vao ong cong
+/// </summary>
+public enum Entry
+{
+		Vertical, Horiziontal
+};
+
+/// <summary>
 /// ong cong cho nhan vat chui vao
 /// </summary>
 public class EntryPipe : Base

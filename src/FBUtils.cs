@@ -9,5 +9,6 @@ public class FBUtils {
 	public static void Login(){
 	}
 	public static void InviteFriend(){
+		FB.AppRequest("Come and play with me!", "Invite friends");
 	}
 }

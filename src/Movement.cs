@@ -1,5 +1,13 @@
 using UnityEngine;
 
+/// <summary>
+/// STANDING is the same value as STOP: StopMoving sets STOP, KoopaRoot tests STANDING.
+/// </summary>
+public enum MoveState
+{
+	STOP, FALLING, UPPING, MOVING_LEFT, MOVING_RIGHT, STANDING = STOP
+};
+
 public class Movement : MonoBehaviour {
 
 	public float speed = 2f;

@@ -2,6 +2,22 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
+/// kich thuoc nhan vat
+/// </summary>
+public enum BodyState
+{
+	SMALL, LARGE
+};
+
+/// <summary>
+/// trang thai nhan vat
+/// </summary>
+public enum CharacterState
+{
+	IDLE, RUNNING, JUMPING, SHITDOWN
+};
+
+/// <summary>
 /// Character movement with key flags set from outside; Update is skipped while growing, dead or
 /// won.
 /// </summary>
