@@ -257,7 +257,7 @@ namespace DG.Tweening
 					}
 				} catch (System.Exception e) {
 					t.killed = true;
-					Debug.Log(e);
+					Debug.LogException(e);
 				}
 			}
 			tweens.RemoveAll(t => t.killed || t.owned);
@@ -268,7 +268,7 @@ namespace DG.Tweening
 			try {
 				callback?.Invoke();
 			} catch (System.Exception e) {
-				Debug.Log(e);
+				Debug.LogException(e);
 			}
 		}
 

@@ -61,6 +61,8 @@ namespace Holoville.HOTween
 			Transform tr = target as Transform;
 			if (tr == null)
 				return false;
+			if (paused)
+				return true;
 			elapsed += dt;
 			int loops = parms.loops;
 			if (loops < 0 && duration > 0)
@@ -115,9 +117,9 @@ namespace Holoville.HOTween
 			added.Clear();
 			tweens.RemoveAll(t => {
 				try {
-					return !t.paused && !t.Step(dt);
+					return !t.Step(dt);
 				} catch (System.Exception e) {
-					Debug.Log(e);
+					Debug.LogException(e);
 					return true;
 				}
 			});
@@ -168,7 +170,7 @@ namespace Holoville.HOTween.Plugins
 			return this;
 		}
 
-		// Point at f (0..1) along the path, Catmull-Rom through every point when curved.
+		// Point at f (0..1) along the path, Catmull-Rom through every point when curved; an open path's ends are extended straight.
 		internal Vector3 Get(float f)
 		{
 			int segments = closed ? points.Length : points.Length - 1;
@@ -186,7 +188,11 @@ namespace Holoville.HOTween.Plugins
 		Vector3 At(int i)
 		{
 			int n = points.Length;
-			return closed ? points[(i % n + n) % n] : points[System.Math.Clamp(i, 0, n - 1)];
+			if (closed)
+				return points[(i % n + n) % n];
+			if (i < 0)
+				return points[0] * 2 - points[1];
+			return i < n ? points[i] : points[n - 1] * 2 - points[n - 2];
 		}
 	}
 }
