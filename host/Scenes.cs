@@ -145,6 +145,7 @@ public static class Scenes
 		Make ("WinFlag", 26, 1.5f, 0.2f, 3, "Untagged", Const.FLAG_LAYER, true, null, typeof(WinFlag));
 		// The bonus area, out of sight: a pipe drops the player in, a side pipe takes it back to PipeBack.
 		Make ("BonusFloor", 105, -20.5f, 12, 1, Const.BACKGROUND_TAG, Const.BACKGROUND_LAYER, false, null);
+		Make ("Boundary", 105, -26, 40, 1, Const.BOUNDARY_TAG, "Default", true, null, typeof(Boundary));
 		EntryPipe pipeDrop = Put<EntryPipe> ("PipeDrop", 102, -16.5f, 1, 1, Const.ENTRYPIPE_TAG, Const.BACKGROUND_LAYER);
 		Put<EntryPipe> ("PipeOut", 106, -19.5f, 1, 1, Const.ENTRYPIPE_TAG, Const.BACKGROUND_LAYER).entry = Entry.Horiziontal;
 		MapManager map = new GameObject ("MapManager").AddComponent<MapManager> ();

@@ -122,14 +122,15 @@ namespace UnityEngine
 				}
 			HashSet<Tuple<Collider2D, Collider2D>> before = touching;
 			touching = now;
-			foreach (Tuple<Collider2D, Collider2D> pair in now.Where (p => !before.Contains (p)).ToArray ()) {
-				Tell (pair.Item1, "OnTriggerEnter2D", pair.Item2);
-				Tell (pair.Item2, "OnTriggerEnter2D", pair.Item1);
-			}
-			// Exit only for boxes that moved apart or stopped meeting: not for a collider disabled, deactivated or destroyed.
+			// Ended contacts first, then new ones. An exit only for boxes that moved apart or stopped meeting,
+			// not for a collider disabled, deactivated or destroyed.
 			foreach (Tuple<Collider2D, Collider2D> pair in before.Where (p => !now.Contains (p) && colliders.Contains (p.Item1) && colliders.Contains (p.Item2)).ToArray ()) {
 				Tell (pair.Item1, "OnTriggerExit2D", pair.Item2);
 				Tell (pair.Item2, "OnTriggerExit2D", pair.Item1);
+			}
+			foreach (Tuple<Collider2D, Collider2D> pair in now.Where (p => !before.Contains (p)).ToArray ()) {
+				Tell (pair.Item1, "OnTriggerEnter2D", pair.Item2);
+				Tell (pair.Item2, "OnTriggerEnter2D", pair.Item1);
 			}
 		}
 
