@@ -128,7 +128,33 @@ public class LevelTests
 		Assert.Equal (MoveState.STANDING, State (r));
 		At (0);
 		Assert.Equal (MoveState.MOVING_RIGHT, Stomp (r));
+		Scenes.Wait (Scenes.Frame);
+		Assert.Equal (CharacterState.JUMPING, P.State);
 		Assert.Equal (MoveState.STANDING, Stomp (r));
+	}
+
+	[Fact]
+	public void DeadEnemyIsNotWoken ()
+	{
+		Goomba g = Level<Goomba> ();
+		g.CollideWithStarPlayer ();
+		At (14);
+		Assert.Null (g.GetComponent<tk2dSpriteAnimator> ().CurrentClip);
+	}
+
+	[Fact]
+	public void PooledBonusAndBoxAreResetOnEverySpawn ()
+	{
+		Play.Scene ("LevelNew1");
+		for (int i = 0; i < 2; i++) {
+			At (-2);
+			PoolUtil.Spawn<Bonus> ("FlowerBonus", P.transform.position);
+			Transform box = PoolUtil.Spawn ("CoinBox", new Vector3 (-2, 2.5f));
+			Jump ();
+			PoolUtil.Despawn (box);
+		}
+		Scenes.Wait (1);
+		Assert.Equal ("600", Play.Score);
 	}
 
 	[Fact]

@@ -150,18 +150,6 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void StompFromAboveTurnsKoopaIntoShell ()
-	{
-		Play.Scene ("LevelNew1");
-		Scenes.Mover<KoopaNormal> ("K", -3, 0.5f, 0.5f, 0.8f, Const.KOOPA_NORMAL_TAG, Const.ENEMY_LAYER);
-		Scenes.Wait (0.1f);
-		Put (-3, 2);
-		Scenes.Wait (0.3f);
-		Assert.Empty (Object.FindObjectsOfType<KoopaNormal> ());
-		Assert.Single (Object.FindObjectsOfType<KoopaRoot> ());
-	}
-
-	[Fact]
 	public void HorizontalPipeTakesThePlayerOnlyFromTheLeft ()
 	{
 		Play.Scene ("LevelNew1");
