@@ -14,6 +14,7 @@ public static class Program
 	{
 		Scenes.Setup ();
 		Scenes.Load (Const.HOME_SCENE_NAME);
+		Engine.Step (Scenes.Frame);
 		Console.WriteLine (Scenes.Status ());
 		string line;
 		while (!Application.quitRequested && (line = Console.ReadLine ()) != null) {

@@ -185,6 +185,11 @@ public static class Scenes
 	public static string Status ()
 	{
 		string status = string.Format ("scene={0} level={1} lives={2}", Application.loadedLevelName, PrefManager.GetCurrentLevel (), PrefManager.CurrentLife ());
+		SoundManager sound = Object.FindObjectOfType<SoundManager> ();
+		if (sound != null)
+			status += " music=" + (sound.music.isPlaying ? sound.music.clip.name : "off") + " sound=" + (SoundManager.IsSoundMute ? "off" : "on");
+		foreach (TkPopupbase popup in Object.FindObjectsOfType<TkPopupbase> ())
+			status += " popup=" + popup.name;
 		Player player = Object.FindObjectOfType<Player> ();
 		if (player != null)
 			status += string.Format (" player={0} state={1} body={2} score={3}", player.CurrentPosition (), player.State, player.bodyState, GameManager.Instance.score.text);
