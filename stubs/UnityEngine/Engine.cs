@@ -29,9 +29,7 @@ namespace UnityEngine
 		public static void Step (float dt)
 		{
 			Time.deltaTime = dt * Time.timeScale;
-			Time.unscaledDeltaTime = dt;
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			foreach (MonoBehaviour b in Behaviours ())
 				Begin (b);
 			foreach (MonoBehaviour b in Behaviours ())

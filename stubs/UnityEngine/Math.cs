@@ -68,8 +68,6 @@ namespace UnityEngine
 
 		public static Quaternion Euler (Vector3 euler) { return new Quaternion { euler = euler }; }
 
-		public static Quaternion Euler (float x, float y, float z) { return Euler (new Vector3 (x, y, z)); }
-
 		public Vector3 eulerAngles {
 			get { return new Vector3 (Mathf.Repeat (euler.x, 360), Mathf.Repeat (euler.y, 360), Mathf.Repeat (euler.z, 360)); }
 			set { euler = value; }

@@ -14,8 +14,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID () { return id; }
-
 		internal Object CloneRaw () { return (Object)MemberwiseClone (); }
 
 		static bool Alive (Object o) { return !ReferenceEquals (o, null) && !o.destroyed; }
@@ -236,9 +234,5 @@ namespace UnityEngine
 				rotation = r;
 			}
 		}
-
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild (int index) { return children [index]; }
 	}
 }

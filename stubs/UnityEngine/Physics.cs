@@ -50,8 +50,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
-		public Vector2 normal;
 		public float distance;
 
 		public static implicit operator bool (RaycastHit2D hit) { return hit.collider != null; }
@@ -157,7 +155,7 @@ namespace UnityEngine
 				if (!Slab (origin.x, direction.x, b.min.x, b.max.x, ref near, ref far) || !Slab (origin.y, direction.y, b.min.y, b.max.y, ref near, ref far))
 					continue;
 				if (near < best.distance)
-					best = new RaycastHit2D { collider = c, distance = near, point = origin + direction * near };
+					best = new RaycastHit2D { collider = c, distance = near };
 			}
 			return best.collider != null ? best : new RaycastHit2D ();
 		}

@@ -37,8 +37,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public tk2dSpriteAnimationClip CurrentClip;
 	public bool Paused;
 
-	public bool Playing { get { return CurrentClip != null && !Paused; } }
-
 	public void Play (string name)
 	{
 		if (CurrentClip == null || CurrentClip.name != name)
