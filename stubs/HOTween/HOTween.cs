@@ -142,13 +142,10 @@ namespace Holoville.HOTween.Plugins
 		readonly Vector3[] points;
 		readonly bool curved;
 		bool closed;
-		internal bool isRelative, is2D;
-		internal Axis orientation;
 
 		public PlugVector3Path(Vector3[] path, bool isRelative, PathType pathType)
 		{
 			points = path;
-			this.isRelative = isRelative;
 			curved = pathType == PathType.Curved;
 		}
 
@@ -158,17 +155,10 @@ namespace Holoville.HOTween.Plugins
 			return this;
 		}
 
-		public PlugVector3Path OrientToPath(Axis axis)
-		{
-			orientation = axis;
-			return this;
-		}
+		// Orientation and the 2D flag only turn a sprite to face along the path: nothing is drawn here.
+		public PlugVector3Path OrientToPath(Axis axis) { return this; }
 
-		public PlugVector3Path Is2D(bool is2D)
-		{
-			this.is2D = is2D;
-			return this;
-		}
+		public PlugVector3Path Is2D(bool is2D) { return this; }
 
 		// Point at f (0..1) along the path, Catmull-Rom through every point when curved; an open path's ends are extended straight.
 		internal Vector3 Get(float f)

@@ -60,7 +60,7 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T> () where T : Object
 		{
 			List<T> found = new List<T> ();
-			foreach (GameObject go in Engine.objects.ToArray ())
+			foreach (GameObject go in Engine.objects)
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components)
 						if (c is T t)
