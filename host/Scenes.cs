@@ -65,7 +65,8 @@ public static class Scenes
 	// The fifteen prefabs that GameContext.Init warms up, and the Shot that ShooterAI fires.
 	static Transform[] BuildPrefabs ()
 	{
-		FireBall fireBall = Make ("FireBall", 0, 0, 0.25f, 0.25f, "FireBall", "Default", true, assets, typeof(Rigidbody2D), typeof(FireBall)).GetComponent<FireBall> ();
+		// The player's own fireball is on the Player layer, which the player ignores.
+		FireBall fireBall = Make ("FireBall", 0, 0, 0.25f, 0.25f, "FireBall", Const.PLAYER_LAYER, true, assets, typeof(Rigidbody2D), typeof(FireBall)).GetComponent<FireBall> ();
 		fireBall.rigidbody2D.gravityScale = 1;
 		fireBall.forceDownRight = new Vector2 (6, -3);
 		fireBall.forceUpRight = new Vector2 (6, 4);
