@@ -35,12 +35,13 @@ public class CharacterController2D : MonoBehaviour
 				onControllerCollidedEvent (hit);
 	}
 
-	// How far the box may go along one axis before it touches a blocking collider; the side it met is set.
+	// How far the box may go along one axis before it touches a blocking collider; the side it met is set. Going down,
+	// a blocking collider that has risen into the lower half of the box (a moving platform) sets the box on top of it.
 	float Sweep (Bounds box, float delta, bool horizontal)
 	{
 		if (delta == 0)
 			return 0;
-		float reach = Mathf.Abs (delta);
+		float reach = Mathf.Abs (delta), sink = horizontal || delta > 0 ? -skinWidth : -box.extents.y;
 		List<Collider2D> met = new List<Collider2D> ();
 		foreach (Collider2D c in Physics2D.Colliders ()) {
 			if (c.isTrigger || c.gameObject == gameObject || Physics2D.GetIgnoreLayerCollision (gameObject.layer, c.gameObject.layer))
@@ -50,11 +51,12 @@ public class CharacterController2D : MonoBehaviour
 				: o.max.x > box.min.x + skinWidth && o.min.x < box.max.x - skinWidth;
 			float gap = horizontal ? (delta > 0 ? o.min.x - box.max.x : box.min.x - o.max.x)
 				: (delta > 0 ? o.min.y - box.max.y : box.min.y - o.max.y);
-			if (!beside || gap < -skinWidth || gap > reach)
+			if (!beside || gap < sink || gap > reach)
 				continue;
-			if (Mathf.Max (gap, 0) < reach - 1e-5f)
+			float stop = gap < -skinWidth ? gap : Mathf.Max (gap, 0);
+			if (stop < reach - 1e-5f)
 				met.Clear ();
-			reach = Mathf.Max (gap, 0);
+			reach = stop;
 			met.Add (c);
 		}
 		if (met.Count == 0)
