@@ -147,11 +147,12 @@ public class Base : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Puts this object on that layer, and back on its own layer after time.
+	/// Puts this object on that layer, and back on its own layer after time; a later call replaces the pending reset.
 	/// </summary>
 	public void ChangeCollideLayer (string layer, float time)
 	{
 		gameObject.layer = LayerMask.NameToLayer (layer);
+		CancelInvoke ("ResetCollideLayer");
 		Invoke ("ResetCollideLayer", time);
 	}
 

@@ -124,9 +124,16 @@ namespace UnityEngine
 			invokes.Add (new Invocation { target = target, method = method, time = Time.time + time, rate = rate });
 		}
 
+		internal static void CancelInvoke (MonoBehaviour target, string method)
+		{
+			invokes.RemoveAll (i => i.target == target && i.method == method);
+		}
+
 		static void RunInvokes ()
 		{
 			foreach (Invocation i in invokes.Where (i => i.time <= Time.time).OrderBy (i => i.time).ToArray ()) {
+				if (!invokes.Contains (i))
+					continue;
 				if (i.rate > 0 && !i.target.destroyed)
 					i.time += i.rate;
 				else

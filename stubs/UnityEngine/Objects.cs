@@ -180,6 +180,8 @@ namespace UnityEngine
 		{
 			Engine.AddInvoke (this, methodName, time, repeatRate);
 		}
+
+		public void CancelInvoke (string methodName) { Engine.CancelInvoke (this, methodName); }
 	}
 
 	public class Transform : Component
