@@ -303,11 +303,14 @@ public class LevelTests
 		Scenes.Wait (1.2f);
 		Assert.Equal (0, f.transform.position.y, 0.01);
 		Assert.Equal (1, s.transform.position.y, 0.01);
+		P.OnGetMushroomBonus ();
+		Scenes.Wait (1);
 		P.OnGetFlowerBonus ();
 		At (-3);
 		Assert.False (P.IsFlowerBonus);
 		Assert.Equal (LayerMask.NameToLayer ("Player"), s.gameObject.layer);
 		Scenes.Wait (1);
+		Assert.Equal (BodyState.LARGE, P.bodyState);
 	}
 
 	[Theory]
@@ -393,6 +396,24 @@ public class LevelTests
 		Assert.True (P.transform.position.x > 0);
 		Scenes.Wait (1);
 		Assert.Equal (-3, l.transform.position.x, 0.1);
+	}
+
+	[Fact]
+	public void RisingPlatformLiftsThePlayer ()
+	{
+		Play.Scene ("LevelNew1");
+		LippingPlatform l = Scenes.Put<LippingPlatform> ("L", 1.2f, 0.15f, 2, 0.3f);
+		l.fromPos = l.transform.position;
+		l.toPos = new Vector3 (1.2f, 2.15f);
+		l.speed = 1;
+		At (1.2f, 0.65f);
+		Scenes.Wait (1.15f);
+		Assert.Equal (1.5, l.transform.position.y, 0.1);
+		Near (1.2f, 1.986f);
+		Assert.True (P.GetComponent<CharacterController2D> ().isGrounded);
+		Scenes.Send ("OnCtrl1Down");
+		Scenes.Wait (0.2f);
+		Assert.True (P.transform.position.y > 3);
 	}
 
 	[Fact]

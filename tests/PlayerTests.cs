@@ -124,6 +124,10 @@ public class PlayerTests
 		Scenes.Wait (1);
 		Assert.True (ball == null);
 		Assert.Equal ("1000", Play.Score);
+		Put (-4, 0.336f);
+		Do ("OnRightDown", 0.4f);
+		Do ("OnCtrl2Down", 0.2f);
+		Assert.Null (Object.FindObjectsOfType<FireBall> ().Last ().GetComponent<tk2dSpriteAnimator> ().CurrentClip);
 	}
 
 	[Fact]
