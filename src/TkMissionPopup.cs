@@ -28,10 +28,9 @@ public class TkMissionPopup : TkPopupbase {
 	}
 
 	/// <summary>
-	/// "new" hides the base Show rather than overriding it, so calls through a TkPopupbase
-	/// reference such as Instance do not pause.
+	/// Overrides the base Show, so calls through a TkPopupbase reference such as Instance pause too.
 	/// </summary>
-	public new void Show (Transform parent)
+	public override void Show (Transform parent)
 	{
 		base.Show (parent);
 		// A time scale of 0 pauses the game until OnStartClick sets it back to 1.

@@ -16,10 +16,10 @@ public class TkPausePopup : TkPopupbase {
 		}
 	}
 
-	public void Show (Transform parent)
+	public override void Show (Transform parent)
 	{
 		base.Show (parent);
-		// Freezes gameplay until OnResumeClick sets the scale back to 1.
+		// Freezes gameplay until one of its buttons sets the scale back to 1.
 		Time.timeScale = 0;
 	}
 
@@ -38,17 +38,20 @@ public class TkPausePopup : TkPopupbase {
 	public void OnHomeClick ()
 	{
 		Close ();
+		Time.timeScale = 1;
 		Application.LoadLevel ("HomeScene");//reload home scene instead of push / pop scene to keep Home screen global singleton
 	}
 
 	public void OnRateClick ()
 	{
 		Close();
+		Time.timeScale = 1;
 		Utils.OpenRateUrl ();
 	}
 	public void OnReplayClick ()
 	{
 		Close ();
+		Time.timeScale = 1;
 		PrefManager.StartingState (true);
 		Utils.ReloadCurrentScence ();
 	}

@@ -14,7 +14,7 @@ public abstract class TkPopupbase : MonoBehaviour
 
 	public abstract void AssignLayerMark ();
 
-	public void Show (Transform parent)
+	public virtual void Show (Transform parent)
 	{
 		AssignLayerMark ();
 		TK2dUtils.AssignLayerMark (popupLayerMark);

@@ -26,6 +26,7 @@ public class TkSavemePopup : TkPopupbase {
 		PrefManager.SaveCurrentLife (3);
 		PrefManager.StartingState (false);
 		Utils.ReloadCurrentScence ();
+		this.Close ();
 	}
 	public void OnNoClick ()
 	{

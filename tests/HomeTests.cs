@@ -173,8 +173,8 @@ public class PopupTests
 	public void PausePopupPausesAndItsButtons ()
 	{
 		Play.Scene ("LevelNew1");
+		TkPausePopup.Instance.Show (Cam);
 		TkPausePopup pause = (TkPausePopup)TkPausePopup.Instance;
-		pause.Show (Cam);
 		Shown (pause, true);
 		Assert.Equal (0, Time.timeScale);
 		Go ("OnResumeClick");
@@ -183,6 +183,7 @@ public class PopupTests
 		pause.Show (Cam);
 		Go ("OnRateClick");
 		Shown (pause, false);
+		Assert.Equal (1, Time.timeScale);
 		Assert.Single (Application.openedUrls);
 		PrefManager.SaveCurrentLevel (2);
 		PrefManager.StartingState (false);
@@ -192,21 +193,21 @@ public class PopupTests
 		Scenes.Wait (0.2f);
 		Assert.Equal ("LevelNew2", Application.loadedLevelName);
 		Assert.True (PrefManager.StartingNewLevel ());
+		Assert.Equal (1, Time.timeScale);
 		pause = (TkPausePopup)TkPausePopup.Instance;
 		pause.Show (Cam);
 		Go ("OnHomeClick");
 		Assert.Equal ("HomeScene", Application.loadedLevelName);
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]
-	public void MissionPopupPausesOnlyThroughItsOwnShow ()
+	public void MissionPopupPausesUntilStart ()
 	{
 		Play.Scene ("LevelNew1");
 		TkPopupbase mission = TkMissionPopup.Instance;
 		mission.Show (Cam);
 		Shown (mission, true);
-		Assert.Equal (1, Time.timeScale);
-		((TkMissionPopup)mission).Show (Cam);
 		Assert.Equal (0, Time.timeScale);
 		Go ("OnStartClick");
 		Shown (mission, false);
