@@ -66,10 +66,10 @@ public class BatAI : Base
 		/// </summary>
 		private void InvertFly ()
 		{
-				// Every flip schedules the next one, so the chain never stops on its own, not even
-				// after death.
+				// Every flip schedules the next one, so the chain never stops on its own; death
+				// kills it by its id, this component.
 				DG.Tweening.Sequence invertSeqence = DOTween.
-			Sequence ().PrependInterval (duration).OnComplete (() => {
+			Sequence ().SetId (this).PrependInterval (duration).OnComplete (() => {
 						movingLeft = !movingLeft;
 						
 						if (movingLeft) {
@@ -127,7 +127,8 @@ public class BatAI : Base
 						
 						animator.Stop ();
 						
-						tweener.Pause ();
+						tweener.Kill ();
+						DOTween.Kill (this);
 						
 						// Rotation is unlocked so the spin from DORotate can show while gravity
 						// pulls the body down.
@@ -153,7 +154,8 @@ public class BatAI : Base
 				if (!isDeath) {
 						
 						collider2D.enabled = false;
-						tweener.Pause ();
+						tweener.Kill ();
+						DOTween.Kill (this);
 						isDeath = true;
 						
 						animator.Stop ();

@@ -76,6 +76,7 @@ public class Brick : Base
 										if (spinnedCoin == maxCoin || maxCoin == -1) {
 												state = BoxState.OPENED;
 												EmptyBrick ();
+												SpinUpCoin ();
 										} else {
 												SpinUpCoin ();
 										}

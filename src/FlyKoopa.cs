@@ -70,9 +70,9 @@ public class FlyKoopa : Base {
 	/// </summary>
 	private void InvertFly ()
 	{
-			// The flip sequence restarts itself on completion with no exit.
+			// The flip sequence restarts itself on completion; this component is its id, to end it.
 			DG.Tweening.Sequence invertSeqence = DOTween.
-			Sequence ().PrependInterval (duration).OnComplete (()=>{
+			Sequence ().SetId (this).PrependInterval (duration).OnComplete (()=>{
 					movingLeft = !movingLeft;
 					
 					if(movingLeft)
@@ -90,7 +90,7 @@ public class FlyKoopa : Base {
 	
 	public override void DoTriggerEnter (Collider2D col)
 	{
-			if (col.CompareTag ("Player")) {
+			if (col.CompareTag ("Player") || col.CompareTag ("FireBall")) {
 					// The death check runs before the from-above check, so a star player or an
 					// upward jump kills the koopa instead of knocking off its wings.
 					if (IsDeathCollide (col)) {
@@ -109,8 +109,6 @@ public class FlyKoopa : Base {
 	/// </summary>
 	private bool IsDeathCollide (Collider2D col)
 	{
-			// FireBall is never reached from DoTriggerEnter, since that only calls this for Player
-			// colliders.
 			if (col.CompareTag ("FireBall")) {
 					return true;
 			}
@@ -125,8 +123,9 @@ public class FlyKoopa : Base {
 	
 	void BecameNormalKoopa ()
 	{
-			// DOTween.Pause uses this component as the id.
-			DOTween.Pause (this);
+			// DOTween.Kill ends the flip sequence, whose id is this component.
+			DOTween.Kill (this);
+			tweener.Kill ();
 			Destroy (gameObject);
 			ForcePlayerJump ();
 			// The walking koopa spawns at the same position, read while the object still exists in
@@ -143,7 +142,8 @@ public class FlyKoopa : Base {
 	{
 			
 			collider2D.enabled = false;
-			tweener.Pause ();
+			tweener.Kill ();
+			DOTween.Kill (this);
 			isDeath = true;
 			
 			animator.Stop ();

@@ -25,7 +25,7 @@ public class LippingPlatform : Base {
 
 	public override void DoTriggerEnter (Collider2D col)
 	{
-		if (col.CompareTag ("Player") && isHoritiontal && CollideFromAbove (col)) {
+		if (col.CompareTag ("Player") && CollideFromAbove (col)) {
 			playerStandOn = true;
 			ForcePlayerMoving ();
 		}
@@ -36,7 +36,7 @@ public class LippingPlatform : Base {
 		// Gravity is reset to -40 on any trigger exit, not just the player's, undoing the -100 set
 		// while descending.
 		player.gravity = -40f;
-		if (col.CompareTag("Player") && isHoritiontal) {
+		if (col.CompareTag("Player")) {
 			playerStandOn = false;
 			GameContext.Instance.Player.ReleaseMoving();
 		}

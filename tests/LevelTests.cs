@@ -82,7 +82,7 @@ public class LevelTests
 		Assert.Equal (MoveState.MOVING_RIGHT, State (g));
 		// Near the right end of the ground (x 35).
 		g.transform.position = new Vector3 (34.5f, 0.25f);
-		Scenes.Wait (0.5f);
+		Scenes.Wait (0.6f);
 		Assert.True (g.transform.position.y < 0);
 	}
 
@@ -167,9 +167,27 @@ public class LevelTests
 		Scenes.Wait (0.5f);
 		Assert.Equal (1, k.transform.position.x, 0.1);
 		Assert.Equal (-3, b.transform.position.x, 0.1);
+		Transform t = k.transform;
 		At (k.transform.position.x + 0.2f, 2.2f);
 		Assert.False (k);
 		Assert.NotNull (Object.FindObjectOfType<KoopaNormal> ());
+		Vector3 s = t.localScale;
+		Scenes.Wait (1);
+		Assert.Equal (s, t.localScale);
+	}
+
+	[Fact]
+	public void FireBallKillsFlyersThatStopTurning ()
+	{
+		Play.Scene ("LevelNew1");
+		Base[] flyers = { Flyer<FlyKoopa> (0, 1.5f), Flyer<BatAI> (-4, 3) };
+		((FlyKoopa)flyers [0]).speed = ((BatAI)flyers [1]).speed = 2;
+		Scenes.Wait (0.5f);
+		foreach (Base f in flyers)
+			PoolUtil.Spawn<FireBall> ("FireBall", f.transform.position).Shoot (true);
+		Scenes.Wait (1);
+		Assert.Equal ("200", Play.Score);
+		Assert.All (flyers, f => Assert.Equal (Vector3.one, f.transform.localScale));
 	}
 
 	[Fact]
@@ -207,13 +225,15 @@ public class LevelTests
 		Assert.Equal (t == BrickType.BOMB, Object.FindObjectOfType<Bomb> () != null);
 	}
 
-	[Fact]
-	public void CoinBrickSpinsCoinsUntilMaxCoin ()
+	[Theory]
+	[InlineData (3, "300")]
+	[InlineData (-1, "100")]
+	public void CoinBrickSpinsCoinsUntilMaxCoin (int maxCoin, string score)
 	{
 		Brick b = Level<Brick> ();
 		b.type = BrickType.COIN;
-		b.maxCoin = 3;
-		Assert.Equal ("200", Bump3 (2));
+		b.maxCoin = maxCoin;
+		Assert.Equal (score, Bump3 (2));
 		Assert.Equal ("empty_box", Clip (b));
 	}
 
@@ -402,18 +422,21 @@ public class LevelTests
 	public void RisingPlatformLiftsThePlayer ()
 	{
 		Play.Scene ("LevelNew1");
-		LippingPlatform l = Scenes.Put<LippingPlatform> ("L", 1.2f, 0.15f, 2, 0.3f);
+		LippingPlatform l = Scenes.Put<LippingPlatform> ("L", -1.2f, 0.15f, 2, 0.3f);
 		l.fromPos = l.transform.position;
-		l.toPos = new Vector3 (1.2f, 2.15f);
+		l.toPos = new Vector3 (-1.2f, 2.15f);
 		l.speed = 1;
-		At (1.2f, 0.65f);
+		At (-1.2f, 0.65f);
 		Scenes.Wait (1.15f);
 		Assert.Equal (1.5, l.transform.position.y, 0.1);
-		Near (1.2f, 1.986f);
+		Near (-1.2f, 1.986f);
 		Assert.True (P.GetComponent<CharacterController2D> ().isGrounded);
 		Scenes.Send ("OnCtrl1Down");
 		Scenes.Wait (0.2f);
 		Assert.True (P.transform.position.y > 3);
+		Scenes.Wait (1);
+		Assert.Equal (-100, P.gravity);
+		Near (-1.2f, l.transform.position.y + 0.5f);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the DOTween tween plug-in: only the members the game's scripts call.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -217,13 +218,27 @@ namespace DG.Tweening
 		public static int Pause(object id)
 		{
 			int n = 0;
-			foreach (List<Tween> list in new[] { tweens, added })
-				foreach (Tween t in list)
-					if (!t.paused && Equals(t.id, id)) {
-						t.paused = true;
-						n++;
-					}
+			foreach (Tween t in WithId(id))
+				if (!t.paused) {
+					t.paused = true;
+					n++;
+				}
 			return n;
+		}
+
+		public static int Kill(object id)
+		{
+			int n = 0;
+			foreach (Tween t in WithId(id)) {
+				t.killed = true;
+				n++;
+			}
+			return n;
+		}
+
+		static IEnumerable<Tween> WithId(object id)
+		{
+			return tweens.Concat(added).Where(t => !t.killed && Equals(t.id, id)).ToList();
 		}
 
 		internal static T Add<T>(T t) where T : Tween

@@ -44,7 +44,7 @@ namespace Holoville.HOTween
 		readonly float duration;
 		readonly TweenParms parms;
 		float elapsed;
-		internal bool paused;
+		internal bool paused, killed;
 
 		internal Tweener(object target, float duration, TweenParms parms)
 		{
@@ -55,11 +55,13 @@ namespace Holoville.HOTween
 
 		public void Pause() { paused = true; }
 
+		public void Kill() { killed = true; }
+
 		// Moves the target along the path; returns false once the tween has ended.
 		internal bool Step(float dt)
 		{
 			Transform tr = target as Transform;
-			if (tr == null)
+			if (tr == null || killed)
 				return false;
 			if (paused)
 				return true;

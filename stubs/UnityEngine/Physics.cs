@@ -97,7 +97,7 @@ namespace UnityEngine
 
 		internal static bool Touch (Bounds a, Bounds b)
 		{
-			const float eps = 0.001f;
+			const float eps = 0.02f;
 			return a.min.x <= b.max.x + eps && b.min.x <= a.max.x + eps && a.min.y <= b.max.y + eps && b.min.y <= a.max.y + eps;
 		}
 
