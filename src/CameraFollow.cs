@@ -37,13 +37,13 @@ public class CameraFollow : MonoBehaviour {
 		targetX = camTransform.position.x;
 		targetY = camTransform.position.y;
 		distance = camTransform.position.x - playerTransform.position.x;
-		if(distance > 0 ? distance > xMargin : distance < xMargin)
+		if(distance > 0 ? distance > xMargin : distance < -xMargin)
 		{
 			// Moves part of the way each frame: xSmooth 8 at 60 fps closes about 13% of the gap.
 			targetX = Mathf.Lerp (camTransform.position.x, playerTransform.position.x, xSmooth * Time.deltaTime);
 		}
 		distance = camTransform.position.y - playerTransform.position.y;
-		if(distance > 0 ? distance > yMargin : distance < yMargin)
+		if(distance > 0 ? distance > yMargin : distance < -yMargin)
 		{
 			targetY = Mathf.Lerp (camTransform.position.y, playerTransform.position.y, ySmooth * Time.deltaTime);
 		}

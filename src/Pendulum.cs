@@ -14,7 +14,7 @@ public class Pendulum : Base {
 	private Transform hingleJointTrans;
 	
 	/// <summary>
-	/// hingleJointTrans is set only in DoStart; OnDrawGizmos and LateUpdate read it.
+	/// hingleJointTrans is set only in DoStart; LateUpdate reads it.
 	/// </summary>
 	public override void DoStart() {
 		hingleJointTrans = hingleJoint.gameObject.transform;
@@ -24,7 +24,7 @@ public class Pendulum : Base {
 		if (myTransform != null) {
 			if (hingleJoint != null) {
 				Gizmos.color = Color.red;
-				Vector3 hinglePos = hingleJointTrans.position;
+				Vector3 hinglePos = hingleJoint.transform.position;
 				
 				//Draw around the hingle
 				Gizmos.DrawLine(

@@ -26,14 +26,14 @@ public class PlayerTween : MonoBehaviour
 	{
 		// Appends the callback to the move, so it runs only after the player has reached the
 		// target x.
-		DOTween.Sequence().Append(myTransform.DOMoveX(myTransform.position.x + distance, distance < 0 ? - distance : distance / movePipeSpeed)).AppendCallback(() => {
+		DOTween.Sequence().Append(myTransform.DOMoveX(myTransform.position.x + distance, (distance < 0 ? - distance : distance) / movePipeSpeed)).AppendCallback(() => {
 			callback ();
 		});
 	}
 
 	private void MoveVertical(float distance, System.Action callback)
 	{
-		DOTween.Sequence().Append(myTransform.DOMoveY(myTransform.position.y + distance, distance < 0 ? - distance : distance / movePipeSpeed)).AppendCallback(() => {
+		DOTween.Sequence().Append(myTransform.DOMoveY(myTransform.position.y + distance, (distance < 0 ? - distance : distance) / movePipeSpeed)).AppendCallback(() => {
 			callback ();
 		});
 	}

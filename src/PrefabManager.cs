@@ -20,10 +20,10 @@ public class PrefabManager : MonoBehaviour {
 	{		
 		foreach (Transform prefab in prefabReferences) 
 		{
-			// Prefabs is static and outlives scenes. Add throws if another prefab already uses
-			// that name.
+			// Prefabs is static and outlives scenes. A later prefab with a name already used
+			// replaces the earlier one.
 			if (!Prefabs.ContainsValue (prefab)) 
-				Prefabs.Add(prefab.name, prefab);
+				Prefabs[prefab.name] = prefab;
 		}		
 		
 	}

@@ -55,8 +55,8 @@ public class Scaler : MonoBehaviour
     public void StopBlink()
     {
         Debug.Log("StopBlink");
-        // Pausing does not run OnComplete, so the mesh is shown again by hand.
-        DOTween.Pause(11);
+        // Killing does not run OnComplete, so the mesh is shown again by hand.
+        DOTween.Kill(11);
         mesh.enabled = true;
     }
 

@@ -22,7 +22,10 @@ public class WheelBall : Base
         else if (col.CompareTag(Const.BACKGROUND_TAG))
         {
             if (!forceAdded)
+            {
                 rigidbody2D.velocity = new Vector2(-4, 3);
+                forceAdded = true;
+            }
         }
         else if (col.CompareTag(Const.BOUNDARY_TAG))
         {
