@@ -95,6 +95,7 @@ namespace UnityEngine
 				.OfType<Collider2D> ().Where (c => c.enabled && !c.destroyed).ToArray ();
 		}
 
+		// Boxes within the engine's contact offset of each other, 0.01 a shape, count as touching.
 		internal static bool Touch (Bounds a, Bounds b)
 		{
 			const float eps = 0.02f;
