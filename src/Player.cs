@@ -153,7 +153,7 @@ public class Player : MonoBehaviour
 		
 		RaycastHit2D hit = Physics2D.Raycast (pos, Vector2.right, 1f);
 		// Unity's implicit conversion of Collider2D to bool is true when the ray hit a collider.
-		return (bool) hit.collider;
+		return hit.collider;
 	}
 	
 	public void ForceMoving(Vector2 force) {

@@ -13,12 +13,12 @@ public class ShotItem : MonoBehaviour {
 		{
 			// The sprite faces left by default; x scale of -1 mirrors it for right-moving shots.
 			myTransform.localScale = new Vector3(1,1,1);
-			(GetComponent<Rigidbody2D>() as Rigidbody2D).velocity = new Vector3(- speed,0,0);
+			GetComponent<Rigidbody2D>().velocity = new Vector3(- speed,0,0);
 		}
 		else 
 		{
 			myTransform.localScale = new Vector3(-1,1,1);
-			(GetComponent<Rigidbody2D>() as Rigidbody2D).velocity = new Vector3(speed,0,0);
+			GetComponent<Rigidbody2D>().velocity = new Vector3(speed,0,0);
 		}
 	}
 }

@@ -29,7 +29,7 @@ public class TK2dUtils {
 	public static int GetCurrentLayeMark(){
 		tk2dUICamera tk2dUI = Object.FindObjectOfType<tk2dUICamera> ();
 		if(tk2dUI != null){
-			return (int)tk2dUI.FilteredMask;
+			return tk2dUI.FilteredMask;
 		}
 		// -1 means no tk2dUICamera was found.
 		return -1;
