@@ -68,7 +68,7 @@ public class BatAI : Base
 		{
 				// Every flip schedules the next one, so the chain never stops on its own; death
 				// kills it by its id, this component.
-				DG.Tweening.Sequence invertSeqence = DOTween.
+				DOTween.
 			Sequence ().SetId (this).PrependInterval (duration).OnComplete (() => {
 						movingLeft = !movingLeft;
 						

@@ -71,7 +71,7 @@ public class FlyKoopa : Base {
 	private void InvertFly ()
 	{
 			// The flip sequence restarts itself on completion; this component is its id, to end it.
-			DG.Tweening.Sequence invertSeqence = DOTween.
+			DOTween.
 			Sequence ().SetId (this).PrependInterval (duration).OnComplete (()=>{
 					movingLeft = !movingLeft;
 					
