@@ -19,7 +19,7 @@ public class KoopaRoot : Base {
 	}
 	
 	public override void DoTriggerEnter(Collider2D col) {
-		if (IdDeathCollide(col)) {
+		if (IsDeathCollide(col)) {
 			Death ();
 		} else if (col.CompareTag("Player")) {
 			if (CollideFromAbove(col)) {
@@ -60,7 +60,7 @@ public class KoopaRoot : Base {
 		Invoke ("OnAutoRelease", 2f);
 	}
 	
-	private bool IdDeathCollide(Collider2D col) {
+	private bool IsDeathCollide(Collider2D col) {
 		if (col.CompareTag ("FireBall")) {
 			return true;
 		} else if (col.CompareTag ("Player")) {

@@ -71,11 +71,11 @@ public class PlayerTween : MonoBehaviour
 		}
 		else
 		{
-			Vector3 vector = GameContext.Instance.PlayerTrans.position;
+			Vector3 position = GameContext.Instance.PlayerTrans.position;
 			// Centres the player on the pipe before sinking, so it goes straight down the pipe's
 			// middle.
-			vector.x = entryPipe.transform.position.x;
-			player.transform.position = vector;
+			position.x = entryPipe.transform.position.x;
+			player.transform.position = position;
 			// Sinks by the player's full current height, so the sprite ends fully inside the pipe
 			// whether small or grown.
 			MoveVertical (-player.Scaler.CurrentHeigh, () => {

@@ -27,8 +27,8 @@ public class Utils{
 		GameObject go = (GameObject) Object.Instantiate(Resources.Load(path));
 		// The object is named after the last path segment, so "Popups/TkWinPopup" becomes
 		// "[TkWinPopup]".
-		string[] array = path.Split(new char[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries);
-		go.name = "[" + array[array.Length - 1] + "]";
+		string[] segments = path.Split(new char[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries);
+		go.name = "[" + segments[segments.Length - 1] + "]";
 		
 		if(dontDetroyOnLoad)
 			Object.DontDestroyOnLoad(go);
